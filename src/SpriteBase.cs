@@ -137,15 +137,15 @@ namespace PolygonDemo
         }
 
         /// <summary>
-        /// Reads the canvas offsets, which hold the body centre rather than the drawn top-left
-        /// corner, so the rectangle is offset by half the size from what is drawn.
+        /// The canvas offsets hold the body centre, so the drawn box reaches half the size either
+        /// side of them.
         /// </summary>
         public Rect GetBounds()
         {
             double width = this.getWidth;
             double height = this.getHeight;
-            Point ul = new Point(Convert.ToDouble(this.GetValue(Canvas.LeftProperty)), Convert.ToDouble(this.GetValue(Canvas.TopProperty)));
-            Point lr = new Point(Convert.ToDouble(this.GetValue(Canvas.LeftProperty)) + width, Convert.ToDouble(this.GetValue(Canvas.TopProperty)) + height);
+            Point ul = new Point(Convert.ToDouble(this.GetValue(Canvas.LeftProperty)) - width / 2, Convert.ToDouble(this.GetValue(Canvas.TopProperty)) - height / 2);
+            Point lr = new Point(ul.X + width, ul.Y + height);
 
             return new Rect(ul, lr);
 

@@ -296,12 +296,11 @@ namespace PolygonDemo
             }
 
             // Pass 4 walks columns leftward from just left of the last point and scans each from
-            // the top, giving the upper edge back toward the start. This pass uses the unscaled
-            // path.Height for its row limit.
+            // the top, giving the upper edge back toward the start.
             double nextLeftMargin = points.Count > 0 ? points[points.Count - 1].X * currentZoom - 1.0 : left + width;
             for (double x = nextLeftMargin; x > left; x--)
             {
-                for (double y = top; y < top + path.Height; y++)
+                for (double y = top; y < top + height; y++)
                 {
                     Point pt = new Point(x, y);
                     List<UIElement> elements = VisualTreeHelper.FindElementsInHostCoordinates(pt, path) as List<UIElement>;

@@ -44,19 +44,17 @@ namespace PolygonDemo
 
             // Simplify the outline a little.
             const int maxDistance = 5;
-            // Walks backwards so that removing an entry never shifts the indices still to be
-            // visited.
+            // Walks backwards from the last point, which is kept, so that removing an entry never
+            // shifts the indices still to be visited.
             Point prevPoint = points[points.Count - 1];
-            for (int i = points.Count - 1; i >= 0 ; i--)
+            for (int i = points.Count - 2; i >= 0 ; i--)
             {
                 // Thinning stops once fewer than 10 points remain, so short outlines are kept
                 // whole.
                 if (points.Count < 10)
                     break;
 
-                // Points closer than 5 units to the last kept point are dropped; the first
-                // comparison is the last point against itself, so it is always removed when 10 or
-                // more points remain.
+                // Points closer than 5 units to the last kept point are dropped.
                 if (Utils.DistanceBetweenTwoPoints(prevPoint, points[i]) < maxDistance)
                 {
                     points.Remove(points[i]);

@@ -1,0 +1,18 @@
+// Written by hand as the Silverlight build generates it from Page.xaml.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace PolygonDemo
+{
+    public partial class Page
+    {
+        internal Canvas LayoutRoot;
+
+        public void InitializeComponent()
+        {
+            Application.LoadComponent(this, new Uri("/PolygonDemo;component/Page.xaml", UriKind.Relative));
+            this.LayoutRoot = (Canvas)this.FindName("LayoutRoot");
+        }
+    }
+}
