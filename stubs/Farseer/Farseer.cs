@@ -28,7 +28,7 @@ namespace FarseerGames.FarseerPhysics
 
         public PhysicsSimulator(Vector2 gravity) { Gravity = gravity; }
 
-        public Vector2 Gravity { get; set; }
+        public Vector2 Gravity { get; }
 
         /// <summary>Moves each enabled body on by dt seconds under gravity.</summary>
         public void Update(float dt)

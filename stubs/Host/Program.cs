@@ -42,7 +42,7 @@ void Run(Action action)
     }
     catch (Exception exception)
     {
-        if (!app.OnUnhandledException(exception))
+        if (!app.OnUnhandledException())
         {
             Console.Error.WriteLine(exception);
             Environment.Exit(1);

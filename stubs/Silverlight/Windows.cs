@@ -107,9 +107,6 @@ namespace System.Windows
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
-        internal ApplicationUnhandledExceptionEventArgs(Exception exception) { ExceptionObject = exception; }
-
-        public Exception ExceptionObject { get; }
         public bool Handled { get; set; }
     }
 
@@ -125,9 +122,9 @@ namespace System.Windows
         internal void OnExit() => Exit?.Invoke(this, EventArgs.Empty);
 
         /// <summary>Returns whether a handler marked the exception handled.</summary>
-        internal bool OnUnhandledException(Exception exception)
+        internal bool OnUnhandledException()
         {
-            var args = new ApplicationUnhandledExceptionEventArgs(exception);
+            var args = new ApplicationUnhandledExceptionEventArgs();
             UnhandledException?.Invoke(this, args);
             return args.Handled;
         }
