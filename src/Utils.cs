@@ -214,10 +214,11 @@ namespace PolygonDemo
             // Check for scale transforms
             if (cnvContainer.RenderTransform != null)
             {
-                // Only ScaleTransform children are used. If the group holds several, the last
-                // one's factors win, and the bounds are multiplied by each one in turn.
+                // Only ScaleTransforms are used, alone or in a group. If the group holds several,
+                // the last one's factors win, and the bounds are multiplied by each one in turn.
                 TransformGroup grp = cnvContainer.RenderTransform as TransformGroup;
-                foreach (Transform t in grp.Children)
+                IEnumerable<Transform> transforms = grp != null ? grp.Children : new[] { cnvContainer.RenderTransform };
+                foreach (Transform t in transforms)
                 {
                     if (t is ScaleTransform)
                     {

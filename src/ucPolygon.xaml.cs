@@ -57,7 +57,7 @@ namespace PolygonDemo
                 // Points closer than 5 units to the last kept point are dropped.
                 if (Utils.DistanceBetweenTwoPoints(prevPoint, points[i]) < maxDistance)
                 {
-                    points.Remove(points[i]);
+                    points.RemoveAt(i);
                     continue;
                 }
 

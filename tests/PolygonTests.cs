@@ -37,20 +37,24 @@ public class PolygonTests
     }
 
     [Fact]
-    public void ThinningDropsNearPointsButKeepsTheLastCorner()
+    public void ThinningDropsNearPointsButKeepsTheCornersAndTheLastPoint()
     {
         // A square from (100,100) to (200,200), drawn every 20 units with one point 2 after 160,
-        // ending on its bottom-left corner.
+        // back through its top-left corner and on to (103,100).
         var points = new List<Point>();
         for (int x = 100; x <= 200; x += 20) points.Add(new Point(x, 100));
         points.Insert(4, new Point(162, 100));
         for (int y = 120; y <= 200; y += 20) points.Add(new Point(200, y));
         for (int x = 180; x >= 100; x -= 20) points.Add(new Point(x, 200));
+        for (int y = 180; y >= 100; y -= 20) points.Add(new Point(100, y));
+        points.Add(new Point(103, 100));
 
         var polygon = new ucPolygon(new PhysicsSimulator(new Vector2(0, 200)), new Canvas(), points, "square");
 
         var figure = ((PathGeometry)polygon.RootCanvas.Children.OfType<Path>().Single().Data).Figures[0];
         var vertices = figure.Segments.Cast<LineSegment>().Select(s => s.Point).ToList();
+        Assert.Contains(new Point(-50, -50), vertices);
+        Assert.Contains(new Point(-47, -50), vertices);
         Assert.Contains(new Point(-50, 50), vertices);
         Assert.Contains(new Point(12, -50), vertices);
         Assert.DoesNotContain(new Point(10, -50), vertices);
@@ -65,10 +69,13 @@ public class PolygonTests
         Assert.Null(alphabet.GetPathByName("path1"));
     }
 
-    [Fact]
-    public void PathInAScaledContainerGivesTheSameOutline()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void PathInAScaledContainerGivesTheSameOutline(bool grouped)
     {
-        var container = new Canvas { RenderTransform = new TransformGroup { Children = { new ScaleTransform { ScaleX = 2, ScaleY = 2 } } } };
+        var scale = new ScaleTransform { ScaleX = 2, ScaleY = 2 };
+        var container = new Canvas { RenderTransform = grouped ? new TransformGroup { Children = { scale } } : scale };
         Path u = new ucAlphabet().GetPathByName("pathU");
         u.SetValue(Canvas.LeftProperty, 10.0);
         u.SetValue(Canvas.TopProperty, 20.0);
