@@ -24,8 +24,8 @@ namespace PolygonDemo
         private RotateTransform _rotateTransform;
         public RotateTransform RotationTransform { get { return _rotateTransform; } set { _rotateTransform = value; } }
 
-        private TranslateTransform _translateTansform;
-        public TranslateTransform TranslationTransform { get { return _translateTansform; } set { _translateTansform = value; } }
+        private TranslateTransform _translateTransform;
+        public TranslateTransform TranslationTransform { get { return _translateTransform; } set { _translateTransform = value; } }
 
         private Canvas _root;
         public Canvas RootCanvas { get { return _root; } set { _root = value; } }
