@@ -99,8 +99,8 @@ namespace PolygonDemo
             double y0 = base.Height / 2;
             foreach (Point point in points)
             {
-                double xPoint = Convert.ToDouble(point.X) - minX;
-                double yPoint = Convert.ToDouble(point.Y) - minY;
+                double xPoint = point.X - minX;
+                double yPoint = point.Y - minY;
 
                 xPoint -= x0;
                 yPoint -= y0;
